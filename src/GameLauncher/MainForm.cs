@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Windows.Forms;
+using Configure;
+using Functions;
+
+namespace GameLauncher
+{
+    class MainForm : Form
+    {
+        internal Funct funct = new Funct();
+        internal Label status = new Label { Dock = DockStyle.Top };
+        WebClient client = new WebClient();
+        Queue<string> queue = new Queue<string>();
+        ProgressBar progress = new ProgressBar { Dock = DockStyle.Top };
+
+        public MainForm()
+        {
+            Text = Config.AppTitle;
+            LinkLabel website = new LinkLabel { Text = Config.Website, Dock = DockStyle.Top };
+            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Fill };
+            Controls.AddRange(new Control[] { buttons, website, progress, new Label { Text = Config.ServerName, Dock = DockStyle.Top }, status });
+            client.DownloadProgressChanged += (s, e) =>
+            {
+                progress.Value = e.ProgressPercentage;
+                status.Text = Config.Translate[5] + " " + e.ProgressPercentage + "%";
+            };
+            client.DownloadFileCompleted += (s, e) => DownloadNext();
+            Shown += (s, e) => CheckForUpdates();
+        }
+
+        void CheckForUpdates()
+        {
+            File.Delete(Config.curFile);
+            status.Text = Config.Translate[0];
+            string list = funct.UrlGetContents(Config.CrcWebSite);
+            foreach (string line in funct.GetFileLine(list))
+            {
+                string[] fields = funct.SeparateTextFromSpace(line);
+                if (fields.Length < 2) { continue; }
+                status.Text = Config.Translate[1] + " " + fields[0];
+                if (!funct.Sha1FileCompare(fields[0], fields[1].Trim()))
+                {
+                    queue.Enqueue(fields[0]);
+                }
+            }
+            status.Text = Config.Translate[2] + ": " + queue.Count;
+            if (queue.Count == 0)
+            {
+                status.Text = Config.Translate[9];
+                return;
+            }
+            status.Text = Config.Translate[3];
+            funct.Downloading = true;
+            DownloadNext();
+        }
+
+        void DownloadNext()
+        {
+            if (queue.Count > 0)
+            {
+                string name = queue.Dequeue();
+                status.Text = name + Config.Translate[4];
+                client.DownloadFileAsync(new Uri(Config.UpdateWebSite + name), name);
+                return;
+            }
+            funct.Downloading = false;
+            status.Text = Config.Translate[6];
+            if (File.Exists(Config.curFile))
+            {
+                status.Text = Config.Translate[8];
+                Process.Start(Config.LauchNm);
+                Application.Exit();
+            }
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using Configure;
+using Functions;
+using Xunit;
+
+namespace GameLauncher.Tests
+{
+    public class LauncherTests
+    {
+        // Mono posts async completions to the first thread that made a control: run every window on it.
+        static AutoResetEvent next = new AutoResetEvent(false);
+        static MainForm form;
+
+        static LauncherTests()
+        {
+            new Thread(() => { while (next.WaitOne()) { Application.Run(form = new MainForm()); } }) { IsBackground = true }.Start();
+        }
+
+        public LauncherTests()
+        {
+            Environment.CurrentDirectory = Directory.CreateDirectory(Path.GetTempPath() + Path.GetRandomFileName()).FullName;
+            Directory.CreateDirectory("served");
+        }
+
+        void RunLauncher(string[] names, string until)
+        {
+            string list = "";
+            foreach (string name in names)
+            {
+                File.WriteAllText("served/" + name, "new " + name);
+                list += name + "," + Funct.GetSha1HashFromFile("served/" + name) + "\r\n";
+            }
+            File.WriteAllText("list.hash", list);
+            Config.CrcWebSite = new Uri(Path.GetFullPath("list.hash")).AbsoluteUri;
+            Config.UpdateWebSite = new Uri(Path.GetFullPath("served/")).AbsoluteUri;
+            form = null;
+            next.Set();
+            for (int i = 0; i < 200 && (form == null || form.status.Text != until); i++)
+            {
+                Thread.Sleep(50);
+            }
+        }
+
+        [Fact]
+        public void UpdateCheckDownloadsStaleAndMissingFiles()
+        {
+            File.WriteAllText("current.art", "new current.art");
+            File.SetLastWriteTimeUtc("current.art", new DateTime(2000, 1, 1));
+            File.WriteAllText("stale.art", "old");
+            string[] names = { "current.art", "stale.art", "missing.art" };
+            RunLauncher(names, Config.Translate[6]);
+            Assert.Equal(Config.Translate[6], form.status.Text);
+            form.Invoke(new Action(form.Close));
+            foreach (string name in names)
+            {
+                Assert.Equal("new " + name, File.ReadAllText(name));
+            }
+            Assert.Equal(2000, File.GetLastWriteTimeUtc("current.art").Year);
+        }
+
+        [Fact]
+        public void Sha1FileCompareMovesAStaleLauncherAside()
+        {
+            File.WriteAllText(Config.LauchNm, "old launcher");
+            Assert.False(new Funct().Sha1FileCompare(Config.LauchNm, "0"));
+            Assert.Equal("old launcher", File.ReadAllText(Config.curFile));
+        }
+    }
+}
