@@ -13,6 +13,7 @@ namespace GameLauncher
     {
         internal Funct funct = new Funct();
         internal Label status = new Label { Dock = DockStyle.Top };
+        internal Button start = new Button { Text = "Start" };
         WebClient client = new WebClient();
         Queue<string> queue = new Queue<string>();
         ProgressBar progress = new ProgressBar { Dock = DockStyle.Top };
@@ -20,8 +21,26 @@ namespace GameLauncher
         public MainForm()
         {
             Text = Config.AppTitle;
-            LinkLabel website = new LinkLabel { Text = Config.Website, Dock = DockStyle.Top };
+            LinkLabel website = new LinkLabel { Text = Config.Website, Tag = Config.Website, Dock = DockStyle.Top };
+            website.LinkClicked += OpenLink;
+            Button configure = new Button { Text = "Configure" };
+            configure.Click += (s, e) => { if (File.Exists(Config.ConfigureClientPath)) { Process.Start(Config.ConfigureClientPath); } };
+            start.Click += (s, e) =>
+            {
+                if (funct.Downloading) { return; }
+                status.Text = Config.Translate[7];
+                Process.Start(Config.Launcher[0], Config.Launcher[1]);
+                Application.Exit();
+            };
             FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Fill };
+            buttons.Controls.AddRange(new Control[] { start, configure });
+            string[] pages = { "Updates", Config.updateslink, "Exchange", Config.exchangelink, "Web Shop", Config.webshoplink, "Redeem", Config.redeemlink, "Buy", Config.buylink };
+            for (int i = 0; i < pages.Length; i += 2)
+            {
+                Button page = new Button { Text = pages[i], Tag = pages[i + 1] };
+                page.Click += OpenLink;
+                buttons.Controls.Add(page);
+            }
             Controls.AddRange(new Control[] { buttons, website, progress, new Label { Text = Config.ServerName, Dock = DockStyle.Top }, status });
             client.DownloadProgressChanged += (s, e) =>
             {
@@ -75,6 +94,11 @@ namespace GameLauncher
                 Process.Start(Config.LauchNm);
                 Application.Exit();
             }
+        }
+
+        void OpenLink(object sender, EventArgs e)
+        {
+            Process.Start((string)((Control)sender).Tag);
         }
     }
 }

@@ -62,6 +62,23 @@ namespace GameLauncher.Tests
         }
 
         [Fact]
+        public void StartRunsTheGameUnlessDownloading()
+        {
+            Config.Launcher = new[] { "/bin/sh", "-c \"echo started >> started.log\"" };
+            RunLauncher(new string[0], Config.Translate[9]);
+            form.Invoke(new Action(() =>
+            {
+                form.funct.Downloading = true;
+                form.start.PerformClick();
+                form.funct.Downloading = false;
+                form.start.PerformClick();
+            }));
+            Thread.Sleep(1000);
+            Assert.Equal(new[] { "started" }, File.ReadAllLines("started.log"));
+            Assert.Equal(Config.Translate[7], form.status.Text);
+        }
+
+        [Fact]
         public void Sha1FileCompareMovesAStaleLauncherAside()
         {
             File.WriteAllText(Config.LauchNm, "old launcher");
