@@ -55,8 +55,7 @@ namespace GameLauncher
         {
             File.Delete(Config.curFile);
             status.Text = Config.Translate[0];
-            string list = funct.UrlGetContents(Config.CrcWebSite);
-            foreach (string line in funct.GetFileLine(list))
+            foreach (string line in funct.GetFileLine(funct.UrlGetContents(Config.CrcWebSite)))
             {
                 string[] fields = funct.SeparateTextFromSpace(line);
                 if (fields.Length < 2) { continue; }

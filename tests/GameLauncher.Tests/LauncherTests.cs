@@ -10,7 +10,7 @@ namespace GameLauncher.Tests
 {
     public class LauncherTests
     {
-        // Mono posts async completions to the first thread that made a control: run every window on it.
+        // Mono posts async completions to the first thread with a control: run each window there.
         static AutoResetEvent next = new AutoResetEvent(false);
         static MainForm form;
 
