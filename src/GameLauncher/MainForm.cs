@@ -47,7 +47,7 @@ namespace GameLauncher
                 progress.Value = e.ProgressPercentage;
                 status.Text = Config.Translate[5] + " " + e.ProgressPercentage + "%";
             };
-            client.DownloadFileCompleted += (s, e) => DownloadNext();
+            client.DownloadFileCompleted += (s, e) => { if (e.Error == null) { DownloadNext(); } else { funct.Downloading = false; status.Text = e.Error.Message; } };
             Shown += (s, e) => CheckForUpdates();
         }
 

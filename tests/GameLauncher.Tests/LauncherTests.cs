@@ -22,7 +22,7 @@ namespace GameLauncher.Tests
         public LauncherTests()
         {
             Environment.CurrentDirectory = Directory.CreateDirectory(Path.GetTempPath() + Path.GetRandomFileName()).FullName;
-            Directory.CreateDirectory("served");
+            Config.UpdateWebSite = Directory.CreateDirectory("served").FullName + "/";
         }
 
         void RunLauncher(string[] names, string until)
@@ -34,8 +34,7 @@ namespace GameLauncher.Tests
                 list += name + "," + Funct.GetSha1HashFromFile("served/" + name) + "\r\n";
             }
             File.WriteAllText("list.hash", list);
-            Config.CrcWebSite = new Uri(Path.GetFullPath("list.hash")).AbsoluteUri;
-            Config.UpdateWebSite = new Uri(Path.GetFullPath("served/")).AbsoluteUri;
+            Config.CrcWebSite = Path.GetFullPath("list.hash");
             form = null;
             next.Set();
             for (int i = 0; i < 200 && (form == null || form.status.Text != until); i++)
@@ -59,6 +58,15 @@ namespace GameLauncher.Tests
                 Assert.Equal("new " + name, File.ReadAllText(name));
             }
             Assert.Equal(2000, File.GetLastWriteTimeUtc("current.art").Year);
+        }
+
+        [Fact]
+        public void FailedDownloadIsShown()
+        {
+            Config.UpdateWebSite += "gone/";
+            RunLauncher(new[] { "gone.art" }, Config.Translate[6]);
+            form.Invoke(new Action(form.Close));
+            Assert.NotEqual(Config.Translate[6], form.status.Text);
         }
 
         [Fact]
