@@ -27,15 +27,15 @@ namespace Functions
             }
             return sbResult.ToString();
         }
-        public string[] GetFileLine(string stringa)
+        public string[] GetFileLine(string text)
         {
 
-            return stringa.Split(new char[] { '\n' });
+            return text.Split(new char[] { '\n' });
         }
-        public string[] SeparateTextFromSpace(string stringa)
+        public string[] SeparateTextFromComma(string text)
         {
 
-            return stringa.Split(new char[] { ',' });
+            return text.Split(new char[] { ',' });
         }
         public bool Sha1FileCompare(string filename, string sha1)
         {
@@ -55,10 +55,9 @@ namespace Functions
         }
         public string UrlGetContents(string url)
         {
-            WebClient Wic = new WebClient();
             try
             {
-                return new StreamReader(Wic.OpenRead(url)).ReadToEnd();
+                return new StreamReader(new WebClient().OpenRead(url)).ReadToEnd();
             }
             catch (Exception)
             {

@@ -57,7 +57,7 @@ namespace GameLauncher
             status.Text = Config.Translate[0];
             foreach (string line in funct.GetFileLine(funct.UrlGetContents(Config.CrcWebSite)))
             {
-                string[] fields = funct.SeparateTextFromSpace(line);
+                string[] fields = funct.SeparateTextFromComma(line);
                 if (fields.Length < 2) { continue; }
                 status.Text = Config.Translate[1] + " " + fields[0];
                 if (!funct.Sha1FileCompare(fields[0], fields[1].Trim()))
