@@ -32,7 +32,7 @@ namespace Configure
         // --- Bellow this line are the names of the Progress Bar - They will be shown on the top right as shown on the official launcher ---
         public static string[] Translate = { " Checking for updates..", "Checking", "Files to download", "Starting download", " Downloading", "Download Progress", "Download Complete.", "Starting game...", "New Update found...", "Complete." };
         // Replace the above lines with your names if you desire to personalize more..
-        public static string LauchNm = "GameLauncher.exe";
+        public static string LauncherName = "GameLauncher.exe";
         public static string curFile = "godsofzushin.temp"; // Leave as is..
         /* --- END OF EDITABLE PART - The following lines are being managed by the launcher, further editing is not required --- */
     }

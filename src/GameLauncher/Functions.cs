@@ -45,7 +45,7 @@ namespace Functions
             }
             else
             {
-                if (filename == Config.LauchNm)
+                if (filename == Config.LauncherName)
                 {
                     Directory.Move(filename, Config.curFile);
                 }

@@ -90,7 +90,7 @@ namespace GameLauncher
             if (File.Exists(Config.curFile))
             {
                 status.Text = Config.Translate[8];
-                Process.Start(Config.LauchNm);
+                Process.Start(Config.LauncherName);
                 Application.Exit();
             }
         }

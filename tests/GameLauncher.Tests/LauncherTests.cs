@@ -89,8 +89,8 @@ namespace GameLauncher.Tests
         [Fact]
         public void Sha1FileCompareMovesAStaleLauncherAside()
         {
-            File.WriteAllText(Config.LauchNm, "old launcher");
-            Assert.False(new Funct().Sha1FileCompare(Config.LauchNm, "0"));
+            File.WriteAllText(Config.LauncherName, "old launcher");
+            Assert.False(new Funct().Sha1FileCompare(Config.LauncherName, "0"));
             Assert.Equal("old launcher", File.ReadAllText(Config.curFile));
         }
     }
